@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// gird is never assigned; all methods are empty.
+/// </summary>
+public class MapDraw : MonoBehaviour {
+
+	private GameObject gird;
+	/// <summary>
+	/// Use this for initialization
+	/// </summary>
+	void Start () {
+		
+	}
+	
+	/// <summary>
+	/// Update is called once per frame
+	/// </summary>
+	void Update () {
+		
+
+	}
+
+	void LateUpdate () {
+
+	}
+}
