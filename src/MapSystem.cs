@@ -335,8 +335,8 @@ public class MapSystem : MonoBehaviour {
 	public void AddScore() {
 		descoryLst.Clear();
 		int score = 0;
-		// Line bonus grows with count: the first full line scores 0, the second 10, the third 20;
-		// three lines give 30.
+		// Line bonus grows with count: the first full line scores 10, the second 20, the third 30;
+		// three lines give 60.
 		int baoShu = 0;
 		GameObject obj = null;
 		List<Tile> brickLst = null;
@@ -362,8 +362,8 @@ public class MapSystem : MonoBehaviour {
 			//whether breakable
 			if (memSum == 10) {
 				descoryLst.Add(brickLst);
-				score = score + 10 * baoShu;
 				baoShu++;
+				score = score + 10 * baoShu;
 			}
 		}
 
