@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public static class Player {
 
 	//screen units a cell: board tile (x, y) sits at screen point (70x, 70y)
-	public const int CELL = 70;
+	private const int CELL = 70;
 	//the cells the screen shows: x from 0, y from TOP down to BOTTOM
 	private const int WIDTH = 20;
 	private const int TOP = 11;
@@ -58,21 +58,23 @@ public static class Player {
 	/// </summary>
 	public static void Build() {
 		Engine.NewScene();
-		GameObject camera = new GameObject("Main Camera", typeof(Camera));
+		GameObject camera = new GameObject("Main Camera");
+		camera.AddComponent<Camera>();
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(0f, 0f, -10f);
 
 		//prefabs sit under an inactive parent so they never run, as assets don't
 		Transform assets = new GameObject("Prefabs").transform;
 		assets.gameObject.SetActive(false);
-		GameObject tile = UI("Tile", assets, Vector3.zero, CELL, CELL, typeof(BoxCollider), typeof(Tile));
+		GameObject tile = UI("Tile", assets, Vector3.zero, CELL, CELL);
 		tile.tag = "Tile";
-		tile.GetComponent<BoxCollider>().size = new Vector3(CELL, CELL, 1f);
+		tile.AddComponent<BoxCollider>().size = new Vector3(CELL, CELL, 1f);
+		tile.AddComponent<Tile>();
 		Resources.assets["Tile"] = tile;
 		//MapSystem lays tile (x, y) at local (-179 + 70x, -275 + 70y)
-		new GameObject("MapSystem", typeof(MapSystem)).transform.position = new Vector3(179f, 275f);
+		new GameObject("MapSystem").AddComponent<MapSystem>().transform.position = new Vector3(179f, 275f);
 
-		MainGame game = new GameObject("MainGame", typeof(MainGame)).GetComponent<MainGame>();
+		MainGame game = new GameObject("MainGame").AddComponent<MainGame>();
 		for (int type = 1; type <= bricks.Length; type++) {
 			game.brickLst.Add(BrickPrefab(type, assets));
 		}
@@ -84,46 +86,45 @@ public static class Player {
 		grid.transform.localPosition = Vector3.zero;
 		StartTile[] slots = new StartTile[3];
 		for (int i = 0; i < 3; i++) {
-			GameObject slot = new GameObject("StartTile_" + i, typeof(BoxCollider), typeof(StartTile));
+			GameObject slot = new GameObject("StartTile_" + i);
 			slot.tag = "StartTile";
 			slot.transform.parent = area;
 			slot.transform.localPosition = At(2 + 6 * i, 0);
 			//covers the whole brick area, two cells each way
-			slot.GetComponent<BoxCollider>().size = new Vector3(5 * CELL, 5 * CELL, 1f);
-			slots[i] = slot.GetComponent<StartTile>();
+			slot.AddComponent<BoxCollider>().size = new Vector3(5 * CELL, 5 * CELL, 1f);
+			slots[i] = slot.AddComponent<StartTile>();
 			slots[i].Grid = grid;
 		}
 		game.startTile_0 = slots[0];
 		game.startTile_1 = slots[1];
 		game.startTile_2 = slots[2];
 
-		game.scoreText = UI("ScoreText", null, At(4, 11), CELL, CELL, typeof(Text)).GetComponent<Text>();
+		game.scoreText = UI("ScoreText", null, At(4, 11), CELL, CELL).AddComponent<Text>();
 		game.gameOverPanel = UI("GameOverPanel", null, At(15, 5), 5 * CELL, 3 * CELL);
-		UI("GameOverText", game.gameOverPanel.transform, At(15, 6), 5 * CELL, CELL, typeof(Text)).GetComponent<Text>().text = "GAME OVER";
-		GameObject again = UI("AgainBtn", game.gameOverPanel.transform, At(15, 4), 5 * CELL, CELL, typeof(Button));
-		game.againBtn = again.GetComponent<Button>();
-		UI("Text", again.transform, At(15, 4), 5 * CELL, CELL, typeof(Text)).GetComponent<Text>().text = "Again";
+		UI("GameOverText", game.gameOverPanel.transform, At(15, 6), 5 * CELL, CELL).AddComponent<Text>().text = "GAME OVER";
+		GameObject again = UI("AgainBtn", game.gameOverPanel.transform, At(15, 4), 5 * CELL, CELL);
+		game.againBtn = again.AddComponent<Button>();
+		UI("Text", again.transform, At(15, 4), 5 * CELL, CELL).AddComponent<Text>().text = "Again";
 		Engine.Step();
 	}
 
 	//a brick prefab: a Brick with its flags and type, and a child a cell in Check's order
 	private static GameObject BrickPrefab(int type, Transform assets) {
-		GameObject obj = new GameObject("Brick" + type, typeof(Brick));
-		obj.transform.parent = assets;
-		Brick brick = obj.GetComponent<Brick>();
+		Brick brick = new GameObject("Brick" + type).AddComponent<Brick>();
+		brick.transform.parent = assets;
 		brick.type = type;
 		foreach (var cell in cells) {
 			if (cell.flag == "self" || bricks[type - 1].Split(' ').Contains(cell.flag)) {
 				typeof(Brick).GetField(cell.flag).SetValue(brick, true);
-				UI(cell.flag == "self" ? "Brick4" : cell.flag, obj.transform, At(cell.x, cell.y), CELL, CELL);
+				UI(cell.flag == "self" ? "Brick4" : cell.flag, brick.transform, At(cell.x, cell.y), CELL, CELL);
 			}
 		}
-		return obj;
+		return brick.gameObject;
 	}
 
 	//a UI object of the given size at a world position
-	private static GameObject UI(string name, Transform parent, Vector3 position, float width, float height, params System.Type[] components) {
-		GameObject obj = new GameObject(name, components.Append(typeof(RectTransform)).ToArray());
+	private static GameObject UI(string name, Transform parent, Vector3 position, float width, float height) {
+		GameObject obj = new GameObject(name, typeof(RectTransform));
 		obj.transform.parent = parent;
 		obj.transform.position = position;
 		obj.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
