@@ -101,16 +101,18 @@ public class MainGame : MonoBehaviour {
 	void Update () {
 		//select brcik object/玩家选择砖块
 		if (Input.GetMouseButtonDown(0)) {
+			// A press drags and drops only the brick it picks; brickObj stays null when it picks none.
+			brickObj = null;
 			//find brcik / 寻找砖块
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit;
 			//find object/找到砖块对象
 			if (Physics.Raycast(ray, out hit)) {
-				// Only a collider tagged "StartTile" starts a drag; a press anywhere else leaves
-				// nowObj from before.
+				// Only a collider tagged "StartTile" whose slot holds a brick starts a drag; a press
+				// anywhere else leaves nowObj from before, to finish its snap-back.
 				if (hit.collider.gameObject != null) {
 					// check object tag for starttile/查看找到的砖块在不在起点区域
-					if (hit.collider.gameObject.CompareTag("StartTile")) {
+					if (hit.collider.gameObject.CompareTag("StartTile") && hit.collider.gameObject.GetComponent<StartTile>().brickObj != null) {
 						startTile = hit.collider.gameObject.GetComponent<StartTile>();
 						//store brick/储存砖块
 						nowObj = startTile.brickObj;
@@ -129,7 +131,7 @@ public class MainGame : MonoBehaviour {
 
 		} else if (Input.GetMouseButton(0)) {
 			//push brcik/移动砖块
-			if (nowObj != null) {
+			if (brickObj != null) {
 				//mouse screen postion/鼠标屏幕位置
 				Vector3 curScreenPosition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPosition.z);
 				//world position/世界坐标
@@ -139,16 +141,13 @@ public class MainGame : MonoBehaviour {
 			}
 		} else if (Input.GetMouseButtonUp(0)) {
 			//up brick/抬起砖块
-			Ray ray = Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(brickObj.getMainPostion()));
 			RaycastHit hit;
-			if (Physics.Raycast(ray, out hit)) {
+			if (brickObj != null && Physics.Raycast(Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(brickObj.getMainPostion())), out hit)) {
 				Debug.DrawRay(brickObj.getMainPostion(), Vector3.forward * 50f, Color.green);
 				//check tile tag/查看砖块标签
 				if (hit.collider.gameObject.CompareTag("Tile")) {
 					//current tile/当前地砖
 					tileObj = hit.collider.gameObject.GetComponent<Tile>();
-					// brickObj is the last picked brick; releasing the mouse before any pick ever
-					// happened reaches this with it null.
 					if(nowObj != null && tileObj != null) {
 						Debug.Log("tile name" + tileObj.name + "tile x = " + tileObj.index.x.ToString() + " tile y = " + tileObj.index.y.ToString());
 						//save brcik to tile/将当前砖块放置到地砖
@@ -179,9 +178,9 @@ public class MainGame : MonoBehaviour {
 			isRunGameOver = false;
 		}
 
-		if (isBack) {
-			// Moves at 1500 local units per second toward the slot; a placed brick is excluded
-			// because isBack was cleared.
+		if (isBack && !Input.GetMouseButton(0)) {
+			// Moves at 1500 local units per second toward the slot once the mouse lets go; a placed
+			// brick is excluded because isBack was cleared.
 			float distance = speed * Time.deltaTime;
 			nowObj.transform.localPosition = Vector3.MoveTowards(nowObj.transform.localPosition, startTile.transform.localPosition, distance);
 		}
@@ -248,8 +247,8 @@ public class MainGame : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// True if the slot's brick fits on at least one empty tile; an empty slot counts as not
-	/// fitting.
+	/// True if the slot's brick fits on at least one empty tile, a tile whose line is clearing
+	/// counting as empty; an empty slot counts as not fitting.
 	/// </summary>
 	public bool ChackGame(StartTile _startTile) {
 		if(_startTile.brickObj == null) {
@@ -261,7 +260,7 @@ public class MainGame : MonoBehaviour {
 		// tileLst holds 20 lines, rows then columns, so every tile is visited twice.
 		for (index = 0; index < MapSystem.getInstante().tileLst.Count; index++) {
 			for(int i = 0; i < MapSystem.getInstante().tileLst[index].Count; i++) {
-				if(MapSystem.getInstante().tileLst[index][i].brickObj == null) {
+				if(MapSystem.getInstante().tileLst[index][i].brickObj == null || MapSystem.getInstante().tileLst[index][i].isDestoury) {
 					lst = MapSystem.getInstante().Check(MapSystem.getInstante().tileLst[index][i].index, tempBrickObj);
 					if (MapSystem.getInstante().FindCheck(lst, tempBrickObj)) {
 						return true;

@@ -310,8 +310,8 @@ public class MapSystem : MonoBehaviour {
 	/// <param name="_lst">_lst.</param>
 	/// <param name="_brick">_brick.</param>
 	public bool FindCheck(List<Vec2Int> _lst, Brick _brick) {
-		// Same space test as FindTrueTile without placing; an empty list means off the board and
-		// returns false.
+		// Same space test as FindTrueTile without placing, but a tile whose line is clearing counts
+		// as free; an empty list means off the board and returns false.
 		Tile tile = null;
 		Vec2Int v2 = Vec2Int.zero;
 		//check sopa/检查是否有空间
@@ -319,7 +319,7 @@ public class MapSystem : MonoBehaviour {
 			v2 = _lst[i];
 			string index = string.Format("{0}{1}", v2.x, v2.y);
 			tile = tileDic[index];
-			if (tile.brickObj != null) {
+			if (tile.brickObj != null && !tile.isDestoury) {
 				return false;
 			}
 		}

@@ -101,7 +101,7 @@ public class Tile : MonoBehaviour
 	/// break brick/清除砖块
 	/// </summary>
 	public void ClearBreak() {
-		// Only starts the effect; brickObj stays set, so the tile stays occupied until Update
+		// Only starts the effect; brickObj stays set, so no drop can take the tile until Update
 		// clears it.
 		isDestoury = true;
 	}

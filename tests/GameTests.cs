@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -94,6 +95,17 @@ public class GameTests {
 			Assert.Equal(board, Board());
 			Assert.Equal(game.startTile_1.transform.position, game.startTile_1.brickObj.transform.position);
 		}
+		//a press that picks no brick, off the slots or on the emptied first slot, moves none and throws nothing
+		TextWriter error = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		foreach ((int x, int y) in new[] { (2, 8), (2, -4) }) {
+			Player.Drag(x, y, 4, 2);
+			Assert.Equal(board, Board());
+			Assert.Equal(game.startTile_1.transform.position, game.startTile_1.brickObj.transform.position);
+		}
+		Console.SetError(error);
+		Assert.DoesNotContain("Exception", log.ToString());
 		Assert.Equal(1, MainGame.score);
 	}
 
@@ -157,6 +169,21 @@ public class GameTests {
 		Put(game.startTile_0, LINE_THREE_DOWN);
 		Player.Drag(2, -4, 8, 8);
 		Assert.True(game.gameOverPanel.activeSelf);
+
+		//a full row that makes room as it clears: columns 2, 5 and 8 from row 3 up, then row 1 in two
+		//drops, the second checked on its release
+		game = Start();
+		Put(game.startTile_1, BrickContante.BTICK_TYPE_NINE_FANG);
+		Put(game.startTile_2, BrickContante.BTICK_TYPE_NINE_FANG);
+		foreach (int x in new[] { 2, 5, 8 }) {
+			Drop(LINE_FOUR_DOWN, x, 4);
+			Drop(LINE_THREE_DOWN, x, 8);
+		}
+		Put(game.startTile_0, LINE_FIVE);
+		Player.Drag(2, -4, 2, 1);
+		Put(game.startTile_0, LINE_FIVE);
+		Player.Drag(2, -4, 7, 1);
+		Assert.False(game.gameOverPanel.activeSelf);
 	}
 
 	[Fact]
