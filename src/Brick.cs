@@ -11,7 +11,7 @@ public class Brick : MonoBehaviour {
 	//brick kinds index/砖块的种类
 	public int type;
 	//start postion/起点位置
-	private Vector2 startPostionV2;
+	private Vector2 startPositionV2;
 
 	//center of the brick/砖块中心
 	public GameObject mainObj;
@@ -67,23 +67,23 @@ public class Brick : MonoBehaviour {
 	/// set brcik position/设置砖块位置
 	/// </summary>
 	/// <param name="_v2">_v2.</param>
-	public void setStartPostion(Vector2 _v2) {
-		startPostionV2 = _v2;
+	public void setStartPosition(Vector2 _v2) {
+		startPositionV2 = _v2;
 	}
 
 	/// <summary>
 	/// get main brick startpostion/获取主要砖块的起点位置
 	/// </summary>
-	/// <returns>The posiont.</returns>
-	public Vector2 getStartPosiont() {
-		return startPostionV2;
+	/// <returns>The position.</returns>
+	public Vector2 getStartPosition() {
+		return startPositionV2;
 	}
 
 	/// <summary>
 	/// moainBrick object position/获取主要砖块的位置
 	/// </summary>
-	/// <returns>The main postion.</returns>
-	public Vector3 getMainPostion() {
+	/// <returns>The main position.</returns>
+	public Vector3 getMainPosition() {
 		// Falls back to the mouse position (screen space) when no center child was found; callers
 		// convert this as if it were a world point.
 		if (mainObj == null) {

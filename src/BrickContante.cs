@@ -21,10 +21,10 @@ public class BrickContante {
 	public const int BRICK_TYPE_TWELVE = 12;
 	public const int BRICK_TYPE_THIRTEEN = 13;
 	public const int BRICK_TYPE_FOURTEEN = 14;
-	public const int BRICK_TYPE_FIVETEEN = 15;
+	public const int BRICK_TYPE_FIFTEEN = 15;
 	public const int BRICK_TYPE_TWO_A = 16;
 	public const int BRICK_TYPE_TWO_B = 17;
-	public const int BTICK_TYPE_NINE_FANG = 18;
+	public const int BRICK_TYPE_NINE_FANG = 18;
 	public const int BRICK_TYPE_A = 19;
 
 }

@@ -7,8 +7,8 @@ using UnityEngine.UI;
 /// </summary>
 public class MainGame : MonoBehaviour {
 
-	//instante class/单例类
-	public static MainGame getInstance;
+	//instance class/单例类
+	public static MainGame instance;
 	//current brick object/当前砖块的对象
 	private GameObject nowObj;
 	//current tile object/当前地砖对象
@@ -49,7 +49,7 @@ public class MainGame : MonoBehaviour {
 
 	void Awake() {
 		// Set in Awake so MapSystem's delayed game-over check can reach this instance.
-		getInstance = this;
+		instance = this;
 	}
 
 	/// <summary>
@@ -142,8 +142,8 @@ public class MainGame : MonoBehaviour {
 		} else if (Input.GetMouseButtonUp(0)) {
 			//up brick/抬起砖块
 			RaycastHit hit;
-			if (brickObj != null && Physics.Raycast(Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(brickObj.getMainPostion())), out hit)) {
-				Debug.DrawRay(brickObj.getMainPostion(), Vector3.forward * 50f, Color.green);
+			if (brickObj != null && Physics.Raycast(Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(brickObj.getMainPosition())), out hit)) {
+				Debug.DrawRay(brickObj.getMainPosition(), Vector3.forward * 50f, Color.green);
 				//check tile tag/查看砖块标签
 				if (hit.collider.gameObject.CompareTag("Tile")) {
 					//current tile/当前地砖
@@ -153,12 +153,12 @@ public class MainGame : MonoBehaviour {
 						//save brcik to tile/将当前砖块放置到地砖
 						nowObj.transform.position = tileObj.transform.position;
 						//tile index/地砖坐标
-						List<Vec2Int> tempV2 = MapSystem.getInstante().Check(tileObj.index, brickObj);
+						List<Vec2Int> tempV2 = MapSystem.getInstance().Check(tileObj.index, brickObj);
 						//save to tile/将当前砖块放入待命区
-						if(MapSystem.getInstante().FindTrueTile(tempV2, brickObj)) {
+						if(MapSystem.getInstance().FindTrueTile(tempV2, brickObj)) {
 							// Line clearing runs only after a successful placement, so the placed
 							// cells count toward full lines.
-							MapSystem.getInstante().AddScore();
+							MapSystem.getInstance().AddScore();
 							// Clearing both references makes findBrick see an empty slot and stops
 							// the snap-back below.
 							nowObj = null;
@@ -229,7 +229,7 @@ public class MainGame : MonoBehaviour {
 	public void OnClickAgainBtn() {
 		// Destroys tile bricks but leaves each tile's brickObj reference; Unity's == null then
 		// treats the destroyed object as null.
-		MapSystem.getInstante().DescoryAllBrick();
+		MapSystem.getInstance().DestroyAllBrick();
 		ClearAllStartTile();
 		InitStartTile();
 		score = 0;
@@ -250,7 +250,7 @@ public class MainGame : MonoBehaviour {
 	/// True if the slot's brick fits on at least one empty tile, a tile whose line is clearing
 	/// counting as empty; an empty slot counts as not fitting.
 	/// </summary>
-	public bool ChackGame(StartTile _startTile) {
+	public bool CheckGame(StartTile _startTile) {
 		if(_startTile.brickObj == null) {
 			return false;
 		}
@@ -258,11 +258,11 @@ public class MainGame : MonoBehaviour {
 		List<Vec2Int> lst = null;
 		int index = 0;
 		// tileLst holds 20 lines, rows then columns, so every tile is visited twice.
-		for (index = 0; index < MapSystem.getInstante().tileLst.Count; index++) {
-			for(int i = 0; i < MapSystem.getInstante().tileLst[index].Count; i++) {
-				if(MapSystem.getInstante().tileLst[index][i].brickObj == null || MapSystem.getInstante().tileLst[index][i].isDestoury) {
-					lst = MapSystem.getInstante().Check(MapSystem.getInstante().tileLst[index][i].index, tempBrickObj);
-					if (MapSystem.getInstante().FindCheck(lst, tempBrickObj)) {
+		for (index = 0; index < MapSystem.getInstance().tileLst.Count; index++) {
+			for(int i = 0; i < MapSystem.getInstance().tileLst[index].Count; i++) {
+				if(MapSystem.getInstance().tileLst[index][i].brickObj == null || MapSystem.getInstance().tileLst[index][i].isDestoury) {
+					lst = MapSystem.getInstance().Check(MapSystem.getInstance().tileLst[index][i].index, tempBrickObj);
+					if (MapSystem.getInstance().FindCheck(lst, tempBrickObj)) {
 						return true;
 					} 
 				}
@@ -278,9 +278,9 @@ public class MainGame : MonoBehaviour {
 			return;
 		}
 		isRunGameOver = true;
-		if (!ChackGame(startTile_0) && 
-			!ChackGame(startTile_1) && 
-			!ChackGame(startTile_2)) {
+		if (!CheckGame(startTile_0) && 
+			!CheckGame(startTile_1) && 
+			!CheckGame(startTile_2)) {
 			// Game over needs at least one waiting brick; three empty slots do not end the game.
 			if(startTile_0.brickObj != null || 
 				startTile_1.brickObj != null ||

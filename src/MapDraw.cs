@@ -1,11 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// gird is never assigned; all methods are empty.
+/// grid is never assigned; all methods are empty.
 /// </summary>
 public class MapDraw : MonoBehaviour {
 
-	private GameObject gird;
+	private GameObject grid;
 	/// <summary>
 	/// Use this for initialization
 	/// </summary>

@@ -12,7 +12,7 @@ public class MapSystem : MonoBehaviour {
 	//tile dictionary/使用字典存放地砖
 	private Dictionary<string, Tile> tileDic = new Dictionary<string, Tile>();
 	//the solt break/将被清除的地砖
-	private List<List<Tile>> descoryLst = new List<List<Tile>>();
+	private List<List<Tile>> destroyLst = new List<List<Tile>>();
 	/// <summary>
 	/// Cached tile prefab loaded once by getTile.
 	/// </summary>
@@ -21,17 +21,17 @@ public class MapSystem : MonoBehaviour {
 	private List<Vec2Int> tempTileV2Lst = new List<Vec2Int>();
 	//store bricklst which has brick/存放具有砖块的数组
 	private List<GameObject> brickLst = new List<GameObject>();
-	//instante class/单例类
-	public static MapSystem instante;
+	//instance class/单例类
+	public static MapSystem instance;
 	/// <summary>
 	/// Valid only after this object's Awake; callers in other Awakes may get null.
 	/// </summary>
-	public static MapSystem getInstante() {
-		return instante;
+	public static MapSystem getInstance() {
+		return instance;
 	}
 	// Use this for initialization
 	void Awake() {
-		instante = this;
+		instance = this;
 		InitTile();
 	}
 	private void InitTile() {
@@ -333,7 +333,7 @@ public class MapSystem : MonoBehaviour {
 	/// add score and check brick/添加分数和检查砖块
 	/// </summary>
 	public void AddScore() {
-		descoryLst.Clear();
+		destroyLst.Clear();
 		int score = 0;
 		// Line bonus grows with count: the first full line scores 10, the second 20, the third 30;
 		// three lines give 60.
@@ -361,7 +361,7 @@ public class MapSystem : MonoBehaviour {
 			}
 			//whether breakable
 			if (memSum == 10) {
-				descoryLst.Add(brickLst);
+				destroyLst.Add(brickLst);
 				baoShu++;
 				score = score + 10 * baoShu;
 			}
@@ -371,18 +371,18 @@ public class MapSystem : MonoBehaviour {
 		MainGame.score = MainGame.score + score;
 		MainGame.ScoreShow();
 		//destory brick/摧毁砖块
-		DescoryBrick();
+		DestroyBrick();
 	}
 
 	/// <summary>
 	/// destory brick
 	/// </summary>
-	public void DescoryBrick(){
+	public void DestroyBrick(){
 		List<Tile> temp = null;
 		string index;
 		//loop list of break/遍历需要摧毁的地砖
-		for (int i = 0; i < descoryLst.Count; i++) {
-			temp = descoryLst[i];
+		for (int i = 0; i < destroyLst.Count; i++) {
+			temp = destroyLst[i];
 			for(int j = 0; j < temp.Count; j++) {
 				index = string.Format("{0}{1}", temp[j].index.x, temp[j].index.y);
 				tileDic[index].ClearBreak();
@@ -395,7 +395,7 @@ public class MapSystem : MonoBehaviour {
 	/// <summary>
 	/// 摧毁所有砖块，用于点击再来一局
 	/// </summary>
-	public void DescoryAllBrick() {
+	public void DestroyAllBrick() {
 		for (int i = 0; i < tileLst.Count; i++) {
 			for(int j = 0; j < tileLst[i].Count; j++) {
 				if(tileLst[i][j].brickObj != null) {
@@ -411,7 +411,7 @@ public class MapSystem : MonoBehaviour {
 	IEnumerator OverCheck() {
 		// Realtime wait, so it still fires when timeScale is zero.
 		yield return new WaitForSecondsRealtime(1.5f);
-		MainGame.getInstance.ShowGameOver();
+		MainGame.instance.ShowGameOver();
 	}
 }
 

@@ -29,27 +29,27 @@ public class GameTests {
 		MainGame.score = 0;
 		MainGame.isShow = false;
 		Player.Build();
-		return MainGame.getInstance;
+		return MainGame.instance;
 	}
 
 	private static Tile At(int x, int y) {
-		return MapSystem.getInstante().tileLst[x][y];
+		return MapSystem.getInstance().tileLst[x][y];
 	}
 
 	//the board column by column, '#' a tile with a brick, '.' a free one
 	private static string Board() {
-		return string.Concat(MapSystem.getInstante().tileLst.Take(10).SelectMany(line => line).Select(tile => tile.brickObj != null ? '#' : '.'));
+		return string.Concat(MapSystem.getInstance().tileLst.Take(10).SelectMany(line => line).Select(tile => tile.brickObj != null ? '#' : '.'));
 	}
 
 	//puts a new brick of the type in the slot
 	private static void Put(StartTile slot, int type) {
 		slot.ClearBrickObj();
-		slot.SetBrick(MainGame.getInstance.brickLst[type - 1]);
+		slot.SetBrick(MainGame.instance.brickLst[type - 1]);
 	}
 
 	//drags a new brick of the type from the first slot by its self cell onto tile (x, y), then plays 2 s
 	private static void Drop(int type, int x, int y) {
-		Put(MainGame.getInstance.startTile_0, type);
+		Put(MainGame.instance.startTile_0, type);
 		Player.Drag(2, -4, x, y);
 		Player.Run(2f);
 	}
@@ -87,7 +87,7 @@ public class GameTests {
 		MainGame game = Start();
 		Drop(SINGLE, 5, 5);
 		string board = Board();
-		Put(game.startTile_1, BrickContante.BTICK_TYPE_NINE_FANG);
+		Put(game.startTile_1, BrickContante.BRICK_TYPE_NINE_FANG);
 		//over the board's edge, onto the placed brick, where there is no tile
 		foreach ((int x, int y) in new[] { (9, 5), (4, 4), (12, 5) }) {
 			Player.Drag(8, -4, x, y);
@@ -156,8 +156,8 @@ public class GameTests {
 	[Fact]
 	public void GameOverShowsWhenNoWaitingBrickFits() {
 		MainGame game = Start();
-		Put(game.startTile_1, BrickContante.BTICK_TYPE_NINE_FANG);
-		Put(game.startTile_2, BrickContante.BTICK_TYPE_NINE_FANG);
+		Put(game.startTile_1, BrickContante.BRICK_TYPE_NINE_FANG);
+		Put(game.startTile_2, BrickContante.BRICK_TYPE_NINE_FANG);
 		//columns 2, 5 and 8 from row 2 up leave no room for a 3×3 square
 		foreach (int x in new[] { 2, 5, 8 }) {
 			Drop(LINE_FIVE_DOWN, x, 4);
@@ -173,8 +173,8 @@ public class GameTests {
 		//a full row that makes room as it clears: columns 2, 5 and 8 from row 3 up, then row 1 in two
 		//drops, the second checked on its release
 		game = Start();
-		Put(game.startTile_1, BrickContante.BTICK_TYPE_NINE_FANG);
-		Put(game.startTile_2, BrickContante.BTICK_TYPE_NINE_FANG);
+		Put(game.startTile_1, BrickContante.BRICK_TYPE_NINE_FANG);
+		Put(game.startTile_2, BrickContante.BRICK_TYPE_NINE_FANG);
 		foreach (int x in new[] { 2, 5, 8 }) {
 			Drop(LINE_FOUR_DOWN, x, 4);
 			Drop(LINE_THREE_DOWN, x, 8);
@@ -209,9 +209,9 @@ public class GameTests {
 	[InlineData(5, 9)]
 	public void CheckGivesNoCellsOffTheBoard(int x, int y) {
 		MainGame game = Start();
-		Brick square = game.brickLst[BrickContante.BTICK_TYPE_NINE_FANG - 1].GetComponent<Brick>();
-		Assert.Empty(MapSystem.getInstante().Check(new Vec2Int(x, y), square));
+		Brick square = game.brickLst[BrickContante.BRICK_TYPE_NINE_FANG - 1].GetComponent<Brick>();
+		Assert.Empty(MapSystem.getInstance().Check(new Vec2Int(x, y), square));
 		//one tile further in, all nine cells lie on the board
-		Assert.Equal(9, MapSystem.getInstante().Check(new Vec2Int(Math.Clamp(x, 1, 8), Math.Clamp(y, 1, 8)), square).Count);
+		Assert.Equal(9, MapSystem.getInstance().Check(new Vec2Int(Math.Clamp(x, 1, 8), Math.Clamp(y, 1, 8)), square).Count);
 	}
 }
