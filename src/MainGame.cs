@@ -185,15 +185,15 @@ public class MainGame : MonoBehaviour {
 			nowObj.transform.localPosition = Vector3.MoveTowards(nowObj.transform.localPosition, startTile.transform.localPosition, distance);
 		}
 
-		//score text canshu/textUI参数
+		//score text pulse/textUI参数
 		if (isShow) {
 			// Score pulse: grows by 0.05 per frame up to 1.5, then shrinks until under 1 and snaps
 			// back to scale 1.
 			if (scoreText.transform.localScale.x >= 1.5f) {
-				scoreCanShu = -scoreCanShu;
+				scoreStep = -scoreStep;
 			}
-			scoreText.transform.localScale = new Vector3(scoreText.transform.localScale.x + scoreCanShu, scoreText.transform.localScale.y + scoreCanShu, 1f);
-			if (scoreCanShu < 0) {
+			scoreText.transform.localScale = new Vector3(scoreText.transform.localScale.x + scoreStep, scoreText.transform.localScale.y + scoreStep, 1f);
+			if (scoreStep < 0) {
 				if (scoreText.transform.localScale.x < 1f) {
 					isShow = false;
 					scoreText.transform.localScale = Vector3.one;
@@ -201,8 +201,8 @@ public class MainGame : MonoBehaviour {
 			}
 		}
 	}
-	//score show canshu os ui
-	private static float scoreCanShu = 0.05f;
+	//score pulse step of the ui
+	private static float scoreStep = 0.05f;
 
 	/// <summary>
 	/// Finds the brick/寻找砖块
@@ -243,7 +243,7 @@ public class MainGame : MonoBehaviour {
 	public static void ScoreShow() {
 		isShow = true;
 		// Forces the step positive so a pulse restarted mid-shrink grows again.
-		scoreCanShu = Mathf.Abs(scoreCanShu);
+		scoreStep = Mathf.Abs(scoreStep);
 	}
 
 	/// <summary>

@@ -16,7 +16,7 @@ public class MapSystem : MonoBehaviour {
 	/// <summary>
 	/// Cached tile prefab loaded once by getTile.
 	/// </summary>
-	private GameObject tempTile;
+	private GameObject tilePrefab;
 	//check tile index
 	private List<Vec2Int> tempTileV2Lst = new List<Vec2Int>();
 	//store bricklst which has brick/存放具有砖块的数组
@@ -95,10 +95,10 @@ public class MapSystem : MonoBehaviour {
 	/// <returns>The tile.</returns>
 	private GameObject getTile() {
 		// Resources.Load needs a "Tile" prefab in a Resources folder.
-		if (tempTile == null) {
-			tempTile = Resources.Load("Tile") as GameObject;
+		if (tilePrefab == null) {
+			tilePrefab = Resources.Load("Tile") as GameObject;
 		}
-		return tempTile;
+		return tilePrefab;
 	}
 
 	/// <summary>
@@ -337,33 +337,32 @@ public class MapSystem : MonoBehaviour {
 		int score = 0;
 		// Line bonus grows with count: the first full line scores 10, the second 20, the third 30;
 		// three lines give 60.
-		int baoShu = 0;
+		int lineCount = 0;
 		GameObject obj = null;
-		List<Tile> brickLst = null;
-		int memSum = 0;
+		List<Tile> lineLst = null;
+		int brickCount = 0;
 
 		//check row/检查行
 		for (int i = 0; i < tileLst.Count; i++) {
-			memSum = 0;
-			brickLst = tileLst[i];
+			brickCount = 0;
+			lineLst = tileLst[i];
 			string index;
 			//check tiles/检查地砖
-			for (int j = 0; j < brickLst.Count; j++) {
-				// brickLst here is the local tile list, shadowing the field.
-				index = string.Format("{0}{1}", brickLst[j].index.x, brickLst[j].index.y);
+			for (int j = 0; j < lineLst.Count; j++) {
+				index = string.Format("{0}{1}", lineLst[j].index.x, lineLst[j].index.y);
 				obj = tileDic[index].brickObj;
 				if (obj == null) {
 					//no break
 					break;
 
 				}
-				memSum++;
+				brickCount++;
 			}
 			//whether breakable
-			if (memSum == 10) {
-				destroyLst.Add(brickLst);
-				baoShu++;
-				score = score + 10 * baoShu;
+			if (brickCount == 10) {
+				destroyLst.Add(lineLst);
+				lineCount++;
+				score = score + 10 * lineCount;
 			}
 		}
 

@@ -21,7 +21,7 @@ public class Tile : MonoBehaviour
 	//default tileType No brick/默认tileType为1代表已经拥有砖块
 	public int tileType;
 	//parament for destory/参数：用于摧毁效果
-	private float canshu;
+	private float destroyTime;
 
 	/// <summary>
 	/// Use this for initialization
@@ -41,16 +41,16 @@ public class Tile : MonoBehaviour
 			// Ends the effect after 0.7 s or once scale reaches 0. The per-frame shrink is the
 			// total time so far, so it speeds up. brickObj must not be null while isDestoury is
 			// set.
-			if (canshu > 0.7 || brickObj.transform.localScale.x <= 0) {
+			if (destroyTime > 0.7 || brickObj.transform.localScale.x <= 0) {
 				Destroy(brickObj);
 				brickObj = null;
 				isDestoury = false;
-				canshu = 0;
+				destroyTime = 0;
 				return;
 			}
-			canshu += Time.deltaTime;
+			destroyTime += Time.deltaTime;
 			// Vector3 with two arguments sets z to 0.
-			brickObj.transform.localScale = new Vector3(brickObj.transform.localScale.x - canshu, brickObj.transform.localScale.y - canshu);
+			brickObj.transform.localScale = new Vector3(brickObj.transform.localScale.x - destroyTime, brickObj.transform.localScale.y - destroyTime);
 		}
 	}
 
