@@ -56,10 +56,8 @@ public class Brick : MonoBehaviour {
 		// throws. Board placement is aimed from this child.
 		mainObj = transform.Find("Brick4").gameObject;
 		//store every brick/记录每一块砖块
-		GameObject obj = null;
 		for (int i = 0; i < transform.childCount; i++) {
-			obj = transform.GetChild(i).gameObject;
-			brickObjLst.Add(obj);
+			brickObjLst.Add(transform.GetChild(i).gameObject);
 		}
 	}
 

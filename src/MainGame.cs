@@ -67,17 +67,9 @@ public class MainGame : MonoBehaviour {
 	private void InitStartTile() {
 		// Random.Range with ints excludes the max, so indices 0 to 18; brickLst must hold at least
 		// 19 prefabs.
-		int index = Random.Range(0, 19);
-		GameObject obj = brickLst[index];
-		startTile_0.SetBrick(obj);
-
-		index = Random.Range(0, 19);
-		obj = brickLst[index];
-		startTile_1.SetBrick(obj);
-
-		index = Random.Range(0, 19);
-		obj = brickLst[index];
-		startTile_2.SetBrick(obj);
+		startTile_0.SetBrick(brickLst[Random.Range(0, 19)]);
+		startTile_1.SetBrick(brickLst[Random.Range(0, 19)]);
+		startTile_2.SetBrick(brickLst[Random.Range(0, 19)]);
 	}
 
 	/// <summary>

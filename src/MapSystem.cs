@@ -113,7 +113,6 @@ public class MapSystem : MonoBehaviour {
 		// list if any cell is off the 10x10 board. The list is shared and reused by the next call.
 		int tempX = 0;
 		int tempY = 0;
-		Vec2Int v2 = Vec2Int.zero;
 		//store/储存
 		if (_brick.self) {
 			tempX = _index.x;
@@ -122,8 +121,7 @@ public class MapSystem : MonoBehaviour {
 				tempTileV2Lst.Clear();
 				return tempTileV2Lst;
 			}
-			v2 = new Vec2Int(tempX, tempY);
-			tempTileV2Lst.Add(v2);
+			tempTileV2Lst.Add(new Vec2Int(tempX, tempY));
 		}
 		if (_brick.top) {
 			tempX = _index.x;
@@ -132,8 +130,7 @@ public class MapSystem : MonoBehaviour {
 				tempTileV2Lst.Clear();
 				return tempTileV2Lst;
 			}
-			v2 = new Vec2Int(tempX, tempY);
-			tempTileV2Lst.Add(v2);
+			tempTileV2Lst.Add(new Vec2Int(tempX, tempY));
 		}
 		if (_brick.topTop) {
 			tempX = _index.x;
@@ -142,8 +139,7 @@ public class MapSystem : MonoBehaviour {
 				tempTileV2Lst.Clear();
 				return tempTileV2Lst;
 			}
-			v2 = new Vec2Int(tempX, tempY);
-			tempTileV2Lst.Add(v2);
+			tempTileV2Lst.Add(new Vec2Int(tempX, tempY));
 		}
 		if (_brick.down) {
 			tempX = _index.x;
@@ -152,8 +148,7 @@ public class MapSystem : MonoBehaviour {
 				tempTileV2Lst.Clear();
 				return tempTileV2Lst;
 			}
-			v2 = new Vec2Int(tempX, tempY);
-			tempTileV2Lst.Add(v2);
+			tempTileV2Lst.Add(new Vec2Int(tempX, tempY));
 		}
 		if (_brick.downDown) {
 			tempX = _index.x;
@@ -162,8 +157,7 @@ public class MapSystem : MonoBehaviour {
 				tempTileV2Lst.Clear();
 				return tempTileV2Lst;
 			}
-			v2 = new Vec2Int(tempX, tempY);
-			tempTileV2Lst.Add(v2);
+			tempTileV2Lst.Add(new Vec2Int(tempX, tempY));
 		}
 		if (_brick.left) {
 			tempX = _index.x - 1;
@@ -172,8 +166,7 @@ public class MapSystem : MonoBehaviour {
 				tempTileV2Lst.Clear();
 				return tempTileV2Lst;
 			}
-			v2 = new Vec2Int(tempX, tempY);
-			tempTileV2Lst.Add(v2);
+			tempTileV2Lst.Add(new Vec2Int(tempX, tempY));
 		}
 		if (_brick.leftLeft) {
 			tempX = _index.x - 2;
@@ -182,8 +175,7 @@ public class MapSystem : MonoBehaviour {
 				tempTileV2Lst.Clear();
 				return tempTileV2Lst;
 			}
-			v2 = new Vec2Int(tempX, tempY);
-			tempTileV2Lst.Add(v2);
+			tempTileV2Lst.Add(new Vec2Int(tempX, tempY));
 		}
 		if (_brick.right) {
 			tempX = _index.x + 1;
@@ -192,8 +184,7 @@ public class MapSystem : MonoBehaviour {
 				tempTileV2Lst.Clear();
 				return tempTileV2Lst;
 			}
-			v2 = new Vec2Int(tempX, tempY);
-			tempTileV2Lst.Add(v2);
+			tempTileV2Lst.Add(new Vec2Int(tempX, tempY));
 		}
 		if (_brick.rightRight) {
 			tempX = _index.x + 2;
@@ -202,8 +193,7 @@ public class MapSystem : MonoBehaviour {
 				tempTileV2Lst.Clear();
 				return tempTileV2Lst;
 			}
-			v2 = new Vec2Int(tempX, tempY);
-			tempTileV2Lst.Add(v2);
+			tempTileV2Lst.Add(new Vec2Int(tempX, tempY));
 		}
 		if (_brick.leftTop) {
 			tempX = _index.x - 1;
@@ -212,8 +202,7 @@ public class MapSystem : MonoBehaviour {
 				tempTileV2Lst.Clear();
 				return tempTileV2Lst;
 			}
-			v2 = new Vec2Int(tempX, tempY);
-			tempTileV2Lst.Add(v2);
+			tempTileV2Lst.Add(new Vec2Int(tempX, tempY));
 		}
 		if (_brick.leftDown) {
 			tempX = _index.x - 1;
@@ -222,8 +211,7 @@ public class MapSystem : MonoBehaviour {
 				tempTileV2Lst.Clear();
 				return tempTileV2Lst;
 			}
-			v2 = new Vec2Int(tempX, tempY);
-			tempTileV2Lst.Add(v2);
+			tempTileV2Lst.Add(new Vec2Int(tempX, tempY));
 		}
 		if (_brick.rightTop) {
 			tempX = _index.x + 1;
@@ -232,8 +220,7 @@ public class MapSystem : MonoBehaviour {
 				tempTileV2Lst.Clear();
 				return tempTileV2Lst;
 			}
-			v2 = new Vec2Int(tempX, tempY);
-			tempTileV2Lst.Add(v2);
+			tempTileV2Lst.Add(new Vec2Int(tempX, tempY));
 		}
 		if (_brick.rightDown) {
 			tempX = _index.x+1;
@@ -242,8 +229,7 @@ public class MapSystem : MonoBehaviour {
 				tempTileV2Lst.Clear();
 				return tempTileV2Lst;
 			}
-			v2 = new Vec2Int(tempX, tempY);
-			tempTileV2Lst.Add(v2);
+			tempTileV2Lst.Add(new Vec2Int(tempX, tempY));
 		}
 		return tempTileV2Lst;
 
@@ -338,7 +324,6 @@ public class MapSystem : MonoBehaviour {
 		// Line bonus grows with count: the first full line scores 10, the second 20, the third 30;
 		// three lines give 60.
 		int lineCount = 0;
-		GameObject obj = null;
 		List<Tile> lineLst = null;
 		int brickCount = 0;
 
@@ -350,8 +335,7 @@ public class MapSystem : MonoBehaviour {
 			//check tiles/检查地砖
 			for (int j = 0; j < lineLst.Count; j++) {
 				index = string.Format("{0}{1}", lineLst[j].index.x, lineLst[j].index.y);
-				obj = tileDic[index].brickObj;
-				if (obj == null) {
+				if (tileDic[index].brickObj == null) {
 					//no break
 					break;
 
