@@ -10,7 +10,7 @@ public class Tile : MonoBehaviour
 	//y index
 	public int yIndex;
 	/// <summary>
-	/// Tile state values; setBrick stores TILE_HAVE_BRICK through BRICK_TYPE_ONE, which is also 1.
+	/// Tile state values; setBrick stores TILE_HAVE_BRICK.
 	/// </summary>
 	public const int TILE_HAVE_BRICK = 1;
 	public const int TILE_NO_BRICK = 0;
@@ -72,7 +72,7 @@ public class Tile : MonoBehaviour
 		brickObj = _obj;
 		isDestoury = false;
 		//setted brick/设置砖块
-		setTileType(BrickContante.BRICK_TYPE_ONE);
+		setTileType(TILE_HAVE_BRICK);
 	}
 	/// <summary>
 	/// Gets the brick/获取砖块对象
